@@ -1,0 +1,54 @@
+using Android.Content;
+using Android.Graphics;
+using Android.Util;
+using Android.Widget;
+using System;
+
+namespace WELVORIO.Droid.UI
+{
+    public class UIEditText : EditText
+    {
+        public UIEditText(Context context) : base(context)
+        {
+            Load(); 
+        }
+
+        public UIEditText(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            Load();
+        }
+
+        public UIEditText(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
+        {
+            Load();
+        }
+
+        public UIEditText(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes)
+        {
+            Load();
+        }
+
+        protected UIEditText(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+            Load();
+        }
+
+        private void Load()
+        {
+            try
+            {
+                var tf = Typeface.CreateFromAsset(Context.Assets, Resources.GetString(Resource.String.FontName));
+                var typefaceStyle = TypefaceStyle.Normal;
+                if (Typeface != null)
+                {
+                    typefaceStyle = Typeface.Style;
+                }
+
+                SetTypeface(tf, typefaceStyle);
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}
