@@ -123,6 +123,11 @@ namespace WELVORIO.ApiServices
                         return false;
                     }
                 }
+                else
+                {
+                    // A cached path is pinged as it is.
+                    response = await Api.ExecuteAsync<CheckApiResource>(new CustomRequest(ServiceConstants.CheckAPICurrent, HttpMethod.Get), ip, port);
+                }
 
                 if (response != null)
                 {
