@@ -28,7 +28,7 @@ namespace WELVORIO.Shared.Views
         /// Any exception is logged and shown as a generic crash message, leaving IsSuccess false
         /// and Result at default(T). Otherwise Result is whatever the action returns.
         /// </summary>
-        protected async Task<WELVORIOResponse<T>> ExceptionHandler<T>(Func<WELVORIOResponse<T>, Task<T>> action, string className, string functionName) where T : new()
+        protected async Task<WELVORIOResponse<T>> ExceptionHandler<T>(Func<object, Task<T>> action, string className, string functionName) where T : new()
         {
             var response = new WELVORIOResponse<T>();
             try
