@@ -25,8 +25,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using GalaSoft.MvvmLight.Helpers;
-using WELVORIO.Droid.Fragments;
-using WELVORIO.Droid.Helpers;
 using WELVORIO.Droid.Infrastructure.Utilities;
 using WELVORIO.Languages;
 using WELVORIO.Shared;

@@ -184,14 +184,14 @@ namespace WELVORIO.Droid
         {
             base.ConfigureBindings();
 
-            _firstName.Bind(() => Vm.PageData.Name, () => _firstName.Text);
-            _street.Bind(() => Vm.PageData.Street, () => _street.Text);
-            _houseNumber.Bind(() => Vm.PageData.HouseNr, () => _houseNumber.Text);
-            _postalCode.Bind(() => Vm.PageData.PostCd, () => _postalCode.Text);
-            _phoneNumber.Bind(() => Vm.PageData.Phone, () => _phoneNumber.Text);
-            _emailId.Bind(() => Vm.PageData.Email, () => _emailId.Text);
-            _country.Bind(() => Vm.PageData.Country, () => _country.Text);
-            _townSelection.Bind(() => Vm.PageData.Town, () => _townSelection.Text);
+            this.Bind(() => Vm.PageData.Name, () => _firstName.Text);
+            this.Bind(() => Vm.PageData.Street, () => _street.Text);
+            this.Bind(() => Vm.PageData.HouseNr, () => _houseNumber.Text);
+            this.Bind(() => Vm.PageData.PostCd, () => _postalCode.Text);
+            this.Bind(() => Vm.PageData.Phone, () => _phoneNumber.Text);
+            this.Bind(() => Vm.PageData.Email, () => _emailId.Text);
+            this.Bind(() => Vm.PageData.Country, () => _country.Text);
+            this.Bind(() => Vm.PageData.Town, () => _townSelection.Text);
         }
 
         private void CountryOnFieldClicked(object sender, EventArgs eventArgs)

@@ -57,8 +57,8 @@ namespace WELVORIO.Droid.Adapters
         public override Android.Views.View GenerateView(int position, ViewGroup parent)
         {
             var view = Android.Views.View.Inflate(_activity, Resource.Layout.absence_swipe_layout, null);
-            var delete = view.FindViewById<ImageView>(Resource.Id.IVDelete);
-            var viewDocumentLabel = view.FindViewById<Android.Widget.TextView>(Resource.Id.TVViewDocumentLabel);
+            var delete = view.FindViewById<ImageView>(Resource.Id.itemAbsenceDeleteImageView);
+            var viewDocumentLabel = view.FindViewById<Android.Widget.TextView>(Resource.Id.itemAbsenceViewDocumentLabel);
             delete.Click += DeleteButtonOnClick;
             viewDocumentLabel.Click += ViewDocumentLabelOnClick;
             return view;
@@ -88,7 +88,7 @@ namespace WELVORIO.Droid.Adapters
 
         public override int GetSwipeLayoutResourceId(int position)
         {
-            return Resource.Id.AbsenceSwipeLayout;
+            return Resource.Id.absenceSwipeLayout;
         }
     }
 }
