@@ -26,7 +26,7 @@ namespace WELVORIO.Droid.Adapters
             }
 
             viewHolder.LeaveTypeLabel.Text = this.Items[position].LeaveCdText;
-            viewHolder.Balance.Text = this.Items[position].NbrOfDays.ToString();
+            viewHolder.Balance.Text = this.Items[position].NbrOfDays.ToString("G29");
             return view;
         }
 

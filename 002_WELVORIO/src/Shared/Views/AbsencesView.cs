@@ -77,9 +77,8 @@ namespace WELVORIO.Shared.Views
                  var deleteResponse = await WELVORIOApiService.LeaveDelete(leave.RecordId);
                  if (deleteResponse.IsSuccess)
                  {
-                     // The item is removed from Leaves only; it stays in AllLeaves, so a new
-                     // search or FilterData call shows it again until the next reload.
                      Leaves.RemoveAt(position);
+                     AllLeaves.Remove(leave);
                      NotifyChanged?.Invoke();
                      return true;
                  }
