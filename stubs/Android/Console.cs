@@ -140,6 +140,11 @@ namespace AndroidHost
             {
                 texts.Add(text.Text.Replace("\n", " ").Trim());
             }
+            // A row's picture from a bitmap (a news item's image) shows with its texts.
+            if (view is ImageView image && image.Image?.StartsWith("bitmap") == true)
+            {
+                texts.Add("image " + image.Image);
+            }
             if (view is ViewGroup group)
             {
                 foreach (var child in group.Children)

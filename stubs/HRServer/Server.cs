@@ -86,6 +86,12 @@ namespace HRServer
             return server;
         }
 
+        /// <summary>The push token last stored for the user (any device), or null.</summary>
+        public string DeviceToken(string usrCd)
+        {
+            return (User(new JsonObject { ["UsrCd"] = usrCd })?["Devices"] as JsonObject)?.LastOrDefault().Value?.GetValue<string>();
+        }
+
         public void Stop()
         {
             if (_listener.IsListening)
