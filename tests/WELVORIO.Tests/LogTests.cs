@@ -4,6 +4,7 @@
  */
 using System;
 using System.IO;
+using MetroLog;
 using WELVORIO.Logger;
 using WELVORIO.Shared.Logger;
 using WELVORIO.Utilities;
@@ -23,6 +24,7 @@ namespace WELVORIO.Tests
         public void Switches_GateTheLevelsAndEntriesReachTheDailyFile()
         {
             var paths = new TempPaths();
+            var appConfiguration = LogManagerFactory.DefaultConfiguration;
             new LogConfiguration(paths);
             var log = new Log();
             log.Initialize();
@@ -33,6 +35,8 @@ namespace WELVORIO.Tests
             log.Info("shown info");
             log.CanLogError = false;
             log.Fatal("hidden fatal");
+            // The app's own log configuration is one per process: the other tests keep it.
+            LogManagerFactory.DefaultConfiguration = appConfiguration;
 
             var text = File.ReadAllText(Path.Combine(paths.LogFolderPath, "Log - " + DateTime.Now.ToString("yyyyMMdd") + ".log"));
             Assert.DoesNotContain("hidden", text);
