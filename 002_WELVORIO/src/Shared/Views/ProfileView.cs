@@ -81,7 +81,7 @@ namespace WELVORIO.Shared.Views
 
         /// <summary>
         /// Sends the current PageData fields, including ModificationSeqNr and RecordId from the
-        /// last load, so Save should follow a successful LoadPageData. Country is not sent; only
+        /// last load or save, so Save should follow a successful LoadPageData. Country is not sent; only
         /// CntryCd identifies the country.
         /// </summary>
         public async Task<WELVORIOResponse<bool>> Save()
@@ -109,6 +109,8 @@ namespace WELVORIO.Shared.Views
 
                  if (!resource.IsSuccess)
                      ShowMessage(resource.ErrorMessage);
+                 else
+                     _pageData.ModificationSeqNr = resource.Response.ModificationSeqNr;
 
                  // False when the server rejects the save; the error has already been shown to the
                  // user.

@@ -48,9 +48,6 @@ namespace WELVORIO.Shared.Views
                 {
                     AllCountries = countries.Response.ToList();
                     FilterData();
-                    // FilterData already raises NotifyChanged, so listeners are notified twice per
-                    // load.
-                    NotifyChanged?.Invoke();
                 }
                 else
                 {
@@ -59,6 +56,9 @@ namespace WELVORIO.Shared.Views
 
                 return true;
             }, "SelectLanguageView", nameof(LoadCountries));
+            // Raised whatever the outcome (after FilterData's on success), so the screen's
+            // progress dialog also goes once a load fails.
+            NotifyChanged?.Invoke();
         }
 
         public void FilterData()
