@@ -103,10 +103,12 @@ namespace WELVORIO.Shared.Views
 
         /// <summary>
         /// Saves the system data's logo as logo.png in the image folder, where the change password
-        /// screen reads it too.
+        /// screen reads it too. It starts once the constructor's caller is done, so the screen has
+        /// subscribed to LogoChangedEvent even when the server answers at once.
         /// </summary>
         private async void LoadLogo()
         {
+            await Task.Yield();
             await ExceptionHandler(async response =>
             {
                 var systemData = await WELVORIOApiService.GetSystemDataGet();
