@@ -81,8 +81,8 @@ namespace WELVORIO.Shared.Views
 
         /// <summary>
         /// Sends the current PageData fields, including ModificationSeqNr and RecordId from the
-        /// last load or save, so Save should follow a successful LoadPageData. Country is not sent; only
-        /// CntryCd identifies the country.
+        /// last load or save, so Save should follow a successful LoadPageData. Country is not sent;
+        /// only CntryCd identifies the country.
         /// </summary>
         public async Task<WELVORIOResponse<bool>> Save()
         {
