@@ -1,5 +1,5 @@
 /*
- * Jobs 1 to 3 and 18 from the launcher: start, server setup, login, the log file.
+ * Jobs 1 to 4 and 18 from the launcher: start, server setup, login, forgot password, the log file.
  */
 using System;
 using System.IO;
@@ -72,6 +72,19 @@ namespace WELVORIO.Tests
                 Assert.Contains("loginUsername EditText \"anna\"", screen);
                 Assert.Contains("loginPassword EditText \"Welcome1\"", screen);
                 Assert.Contains("screen opened: HomeActivity", app.Run("tap login"));
+            }
+        }
+
+        [Fact]
+        public void ForgotPassword_ShowsTheServersAnswerForTheTypedUser()
+        {
+            using (var app = new AppSession())
+            {
+                var refused = app.Run("type ipAddress 127.0.0.1", "type port " + app.Port, "tap connectServices", "tap forgotPassword");
+                Assert.Contains("Unknown user", refused);
+                Assert.DoesNotContain("was sent", refused);
+
+                Assert.Contains("A mail to reset your password was sent to anna@example.com", app.Run("dialog OK", "type loginUsername anna", "tap forgotPassword"));
             }
         }
 
