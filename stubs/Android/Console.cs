@@ -64,7 +64,8 @@ namespace AndroidHost
         private void Push(string text)
         {
             var bar = text.IndexOf('|');
-            var message = bar < 0 ? new RemoteMessage(text, "") : new RemoteMessage(text.Substring(0, bar).Trim(), text.Substring(bar + 1).Trim());
+            // "push" alone delivers a data-only message, which has no notification part.
+            var message = text.Length == 0 ? new RemoteMessage(null, null) : bar < 0 ? new RemoteMessage(text, "") : new RemoteMessage(text.Substring(0, bar).Trim(), text.Substring(bar + 1).Trim());
             RunServices<FirebaseMessagingService>(s => s.OnMessageReceived(message));
         }
 
@@ -487,6 +488,7 @@ namespace AndroidHost
             }
             var state = new Bundle();
             old.CallSaveInstanceState(state);
+            var pending = _pending;
             Pause(old);
             _stack.Remove(old);
             Destroy(old);
@@ -494,6 +496,14 @@ namespace AndroidHost
             fresh.Intent = old.Intent;
             fresh.Requester = old.Requester;
             fresh.RequestCode = old.RequestCode;
+            if (pending?.Requester == old)
+            {
+                // The open camera or gallery answers the recreated screen, as on Android.
+                lock (_lock)
+                {
+                    _pending = new PendingRequest(fresh, pending.RequestCode, pending.Intent);
+                }
+            }
             _stack.Add(fresh);
             Print("screen rotated: " + fresh.GetType().Name);
             fresh.CallCreate(state);

@@ -49,7 +49,7 @@ namespace Firebase.Messaging
 
         internal RemoteMessage(string title, string body)
         {
-            _notification = new Notification(title, body);
+            _notification = title == null ? null : new Notification(title, body);
         }
 
         public Notification GetNotification() => _notification;
