@@ -370,9 +370,6 @@ namespace Android.Webkit
         /// <summary>The HTML last loaded, for the console.</summary>
         internal string Html { get; private set; }
 
-        /// <summary>Loads the data as a 'data' URL, as Android does: a '#' ends it and %xx escapes are decoded.</summary>
-        public void LoadData(string data, string mimeType, string encoding) => Html = Uri.UnescapeDataString(data.Split('#')[0]);
-
         /// <summary>Loads the data as a plain string.</summary>
         public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Html = data;
     }

@@ -178,6 +178,10 @@ namespace WELVORIO.Tests
                 Assert.Contains("type UICustomEditText \"Holiday\"", form);
                 Assert.Contains("reason EditText \"Wedding\"", form);
                 Assert.Contains("documentName TextView \"Northwind Staff_1\"", form);
+                // A rotation while the camera is open: the picture still reaches the recreated screen.
+                var again = app.Run("tap cameraButton", "dialog Camera", "rotate", "camera " + Picture(5), "screen");
+                Assert.DoesNotContain("error", again);
+                Assert.Equal(2, again.Split("documentName TextView").Length - 1);
                 Assert.Contains("toast: Leave applied successfully", app.Run("tap applyButton"));
             }
         }

@@ -87,7 +87,7 @@ namespace WELVORIO.Tests
             {
                 app.LogIn();
                 var detail = app.Run("tap newsLayout", "item newsList 0", "screen");
-                Assert.Contains("newsText WebView html \"<p>The new training catalogue is out.</p>", detail);
+                Assert.Contains("newsText WebView html \"<p>The new training catalogue is out.</p><ul><li>First aid (#1 choice, 100% online)</li>", detail);
 
                 Assert.Contains("[0] Mark as Unread | Training", app.Run("back", "screen"));
             }
@@ -105,6 +105,9 @@ namespace WELVORIO.Tests
                 app.Run("token after-login");
                 Assert.Equal("after-login", WaitForToken(app, "after-login"));
 
+                var dataOnly = app.Run("push");
+                Assert.DoesNotContain("error", dataOnly);
+                Assert.DoesNotContain("notification:", dataOnly);
                 Assert.Contains("notification: Payday | Salaries are paid today", app.Run("push Payday|Salaries are paid today"));
                 Assert.Contains("Payday | Salaries are paid today", app.Device.Notifications);
             }

@@ -81,7 +81,9 @@ namespace WELVORIO.Tests
                 try
                 {
                     app.LogIn();
-                    var list = app.Run("tap profileLayout", "tap Profile_selectLanguage", "screen");
+                    app.Run("tap profileLayout");
+                    var rotatedAway = app.Device.TopActivity;
+                    var list = app.Run("rotate", "tap Profile_selectLanguage", "screen");
                     Assert.Contains("[0] English (checked)", list);
                     Assert.Contains("[1] Nederlands", list);
 
@@ -89,6 +91,8 @@ namespace WELVORIO.Tests
                     Assert.Contains("ProfileActivity \"Profiel\"", profile);
                     Assert.Contains("Profile_tv_Label_Name TextView \"Naam\"", profile);
                     Assert.Contains("homelabel TextView \"Start\"", profile);
+                    // The screen the rotation destroyed no longer hears of the language.
+                    Assert.Equal("Name", rotatedAway.FindViewById<Android.Widget.TextView>(Droid.Resource.Id.Profile_tv_Label_Name).Text);
                     Assert.Contains("\"LanCd\":\"NLD\"", AnnasProfile(app));
                     // The language's save must not leave the screen's own Save stale.
                     Assert.Contains("screen closed: ProfileActivity", app.Run("tap Profile_btn_Save"));

@@ -70,7 +70,8 @@ namespace WELVORIO.Droid
             InitializeUI(savedInstanceState);
             ConfigureBindings();
             InitializeEvents();
-            // Subscribes each time OnCreate runs; LanguageChanged then relabels the screen.
+            // Subscribes each time OnCreate runs, and OnDestroy unsubscribes; LanguageChanged then
+            // relabels the screen.
             EventBus.Subscribe<ILanguage>(LanguageChanged);
         }
 
@@ -200,6 +201,12 @@ namespace WELVORIO.Droid
             // language changed elsewhere shows up here.
             SetLanguageLabel(CommonDI.Language);
             base.OnResume();
+        }
+
+        protected override void OnDestroy()
+        {
+            EventBus.Unsubscribe<ILanguage>(LanguageChanged);
+            base.OnDestroy();
         }
 
         protected void HideKeyboardOnTouch(object sender, View.TouchEventArgs touchEventArgs)

@@ -39,8 +39,8 @@ namespace WELVORIO.Droid
         private void SetData()
         {
             var message = Intent.GetStringExtra("ResultIntent");
-            // The null encoding is passed straight to LoadData.
-            _newsWebView.LoadData(message, "text/html", null);
+            // Loaded as a plain string, so a '#' or '%' in the news is not read as part of a URL.
+            _newsWebView.LoadDataWithBaseURL(null, message, "text/html", "UTF-8", null);
 
             SetRead();
         }

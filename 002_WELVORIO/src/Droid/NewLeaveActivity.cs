@@ -193,10 +193,13 @@ namespace WELVORIO.Droid
         {
             if (savedInstanceState != null)
             {
-                // Keys "PageData" and "Documents" must match those written in OnSaveInstanceState.
+                // Keys "PageData", "Documents" and "File" must match those written in OnSaveInstanceState.
                 Vm.PageData = JsonHelper.JsonDeserialize<NewLeaveViewModel>(savedInstanceState.GetString("PageData"));
                 Vm.Documents =
                     JsonHelper.JsonDeserialize<List<DocumentViewModel>>(savedInstanceState.GetString("Documents"));
+                // The camera may answer this new instance, so the photo's path is kept too.
+                var file = savedInstanceState.GetString("File");
+                _file = file == null ? null : new Java.IO.File(file);
             }
 
             base.OnCreate(savedInstanceState);
@@ -212,6 +215,7 @@ namespace WELVORIO.Droid
 
             outState.PutString("PageData", JsonHelper.JsonSerializer(Vm.PageData));
             outState.PutString("Documents", JsonHelper.JsonSerializer(Vm.Documents));
+            outState.PutString("File", _file?.AbsolutePath);
         }
 
         private void LeaveTypeOnFieldClicked(object sender, EventArgs eventArgs)

@@ -646,8 +646,9 @@ namespace WELVORIO.Droid
         public override void OnMessageReceived(RemoteMessage message)
         {
             // Only the notification part of the message is used; data-only messages carry no
-            // notification part.
-            SendNotification(message.GetNotification());
+            // notification part, so they show nothing.
+            if (message.GetNotification() != null)
+                SendNotification(message.GetNotification());
         }
         
         void SendNotification(RemoteMessage.Notification notification)
