@@ -29,12 +29,15 @@ namespace WELVORIO.Utilities.EventManagement
         {
             try
             {
-                if (!_standardSubscriptions.ContainsKey(typeof(T)))
+                lock (_publishLock)
                 {
-                    _standardSubscriptions.Add(typeof(T), new List<object>());
+                    if (!_standardSubscriptions.ContainsKey(typeof(T)))
+                    {
+                        _standardSubscriptions.Add(typeof(T), new List<object>());
+                    }
+                    // Adding the same handler twice is allowed, and it then runs twice per event.
+                    _standardSubscriptions[typeof(T)].Add(handler);
                 }
-                // Adding the same handler twice is allowed, and it then runs twice per event.
-                _standardSubscriptions[typeof(T)].Add(handler);
             }
             catch (Exception ex)
             {
@@ -47,10 +50,13 @@ namespace WELVORIO.Utilities.EventManagement
         {
             try
             {
-                if (_standardSubscriptions.ContainsKey(typeof(T)))
+                lock (_publishLock)
                 {
-                    // Removes one matching delegate; an unknown type or handler is ignored.
-                    _standardSubscriptions[typeof(T)].Remove(handler);
+                    if (_standardSubscriptions.ContainsKey(typeof(T)))
+                    {
+                        // Removes one matching delegate; an unknown type or handler is ignored.
+                        _standardSubscriptions[typeof(T)].Remove(handler);
+                    }
                 }
             }
             catch (Exception ex)
