@@ -83,7 +83,7 @@ namespace WELVORIO.Tests
         {
             var api = new WELVORIOApi(null);
 
-            var response = await api.ExecuteAsync<CheckApiResource>(new CustomRequest("/BelraRa/rest/_oeping", HttpMethod.Get), "127.0.0.1", ClosedPort().ToString());
+            var response = await api.ExecuteAsync<CheckApiResource>(new CustomRequest("/BelraRa/rest/_oeping", HttpMethod.Get), "127.0.0.1", AppSession.FreePort().ToString());
 
             Assert.False(response.IsSuccess);
             Assert.Null(response.Response);
@@ -102,17 +102,8 @@ namespace WELVORIO.Tests
                 Assert.Equal("/BelraRa/rest/BelraRaService/_oeping", ServiceConstants.CheckAPICurrent);
                 Assert.True(await service.CheckApi("127.0.0.1", server.Port));
                 Assert.Equal(2, server.Pings);
-                Assert.False(await service.CheckApi("127.0.0.1", ClosedPort().ToString()));
+                Assert.False(await service.CheckApi("127.0.0.1", AppSession.FreePort().ToString()));
             }
-        }
-
-        private static int ClosedPort()
-        {
-            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>
@@ -129,7 +120,7 @@ namespace WELVORIO.Tests
             public PingListener(string path)
             {
                 _path = path;
-                Port = ClosedPort().ToString();
+                Port = AppSession.FreePort().ToString();
                 _listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
                 _listener.Start();
                 Task.Run(Serve);
