@@ -15,10 +15,10 @@ namespace WELVORIO
     {
         public override void Load()
         {
-            this.InitializeLogger();
+            this.BindServices();
         }
 
-        private void InitializeLogger()
+        private void BindServices()
         {
             this.Bind<ILog>().To<Log>().InSingletonScope();
             this.Bind<ILanguage>().To<Language>().InSingletonScope();

@@ -190,11 +190,11 @@ namespace WELVORIO.ApiServices
         public async Task<ApiResponse<List<TranslateWordResource>>> TranslateWords()
         {
             var customRequest = new CustomRequest("/BelraRa/rest/BelraRaService/HR_TranslateWord", HttpMethod.Post);
-            var languages = Common.EnumToList<AppWords>();
+            var appWords = Common.EnumToList<AppWords>();
 
             customRequest.AddBody(new TranslateWordWrapperRequest
             {
-                ttWord = languages.Select(i => new TranslateWordRequest
+                ttWord = appWords.Select(i => new TranslateWordRequest
                 {
                     LanCd = _appPreferences.Language,
                     WrdNr = i.Value
@@ -519,13 +519,13 @@ namespace WELVORIO.ApiServices
 
             if (response.IsSuccess)
             {
-                var leaves = response.Response.dsUserLeaveDetail.dsUserLeaveDetail.ttEmployeeleaveattach;
+                var details = response.Response.dsUserLeaveDetail.dsUserLeaveDetail.ttEmployeeleaveattach;
 
                 return new ApiResponse<List<GetLeaveDetailResource>>
                 {
                     IsSuccess = true,
                     ErrorMessage = "",
-                    Response = leaves ?? new List<GetLeaveDetailResource>()
+                    Response = details ?? new List<GetLeaveDetailResource>()
                 };
             }
 
@@ -570,7 +570,7 @@ namespace WELVORIO.ApiServices
         /// The parameter is a document sequence number, sent as FilterDocumentSeqNr, not a leave
         /// record id.
         /// </summary>
-        private async Task<ApiResponse<LeaveAttachmentResource>> GetLeaveAttachments(int recordId)
+        private async Task<ApiResponse<LeaveAttachmentResource>> GetLeaveAttachments(int documentSeqNr)
         {
             var customRequest = new CustomRequest("/BelraRa/rest/BelraRaService/HR_UserLeaveDeailAttachContentGet", HttpMethod.Post);
 
@@ -584,7 +584,7 @@ namespace WELVORIO.ApiServices
                         {
                             UsrCd = _appPreferences.Username,
                             CoCd = _appPreferences.CompanyCode,
-                            FilterDocumentSeqNr = recordId,
+                            FilterDocumentSeqNr = documentSeqNr,
                             LanCd = _appPreferences.Language
                         }
                     }
@@ -1061,13 +1061,13 @@ namespace WELVORIO.ApiServices
 
             if (response.IsSuccess)
             {
-                var setUserNews = response.Response.dsUserNews.dsUserNews?.ttUserData.FirstOrDefault();
+                var deleteUserNews = response.Response.dsUserNews.dsUserNews?.ttUserData.FirstOrDefault();
 
                 return new ApiResponse<bool>
                 {
-                    IsSuccess = setUserNews?.DeleteSuccesYN ?? false,
-                    Response = setUserNews?.DeleteSuccesYN ?? false,
-                    ErrorMessage = setUserNews?.ErrMess
+                    IsSuccess = deleteUserNews?.DeleteSuccesYN ?? false,
+                    Response = deleteUserNews?.DeleteSuccesYN ?? false,
+                    ErrorMessage = deleteUserNews?.ErrMess
                 };
             }
 

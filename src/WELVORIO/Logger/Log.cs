@@ -19,8 +19,7 @@ namespace WELVORIO.Logger
 
         public void Initialize()
         {
-            var log = LogManagerFactory.DefaultLogManager;
-            this._logger = log.GetLogger<Log>();
+            this._logger = LogManagerFactory.DefaultLogManager.GetLogger<Log>();
         }
 
         /// <summary>

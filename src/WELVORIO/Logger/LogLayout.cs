@@ -15,15 +15,15 @@ namespace WELVORIO.Logger
         {
 
             // The null-coalescing fallback leaves the time empty if the conversion returns null.
-            var dateTimeFormat = info.TimeStamp.ToAppDateString(DateTimeFormat.DateTime) ?? "";
+            var logTime = info.TimeStamp.ToAppDateString(DateTimeFormat.DateTime) ?? "";
             var log = new StringBuilder(); ;
             if (info.Level == LogLevel.Info)
             {
-                log.Append(@"Log Time: " + dateTimeFormat + " || Message: " + info.Message);
+                log.Append(@"Log Time: " + logTime + " || Message: " + info.Message);
             }
             else
             {
-                log.AppendLine("QUAVOVIK mobile HR | Log Time: " + dateTimeFormat);
+                log.AppendLine("QUAVOVIK mobile HR | Log Time: " + logTime);
                 log.AppendLine(string.Format("LogLevel: {0}", info.Level));
                 log.AppendLine("Message: " + info.Message);                
             }
