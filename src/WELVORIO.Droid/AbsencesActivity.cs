@@ -105,12 +105,12 @@ namespace WELVORIO.Droid
             Vm.NotifyChanged += VmOnNotifyChanged;
             // All six boxes share one handler, which reads the year from whichever box raised the
             // event.
-            _checkBox1.FieldClicked += CheckBox1OnFieldClicked;
-            _checkBox2.FieldClicked += CheckBox1OnFieldClicked;
-            _checkBox3.FieldClicked += CheckBox1OnFieldClicked;
-            _checkBox4.FieldClicked += CheckBox1OnFieldClicked;
-            _checkBox5.FieldClicked += CheckBox1OnFieldClicked;
-            _checkBox6.FieldClicked += CheckBox1OnFieldClicked;
+            _checkBox1.FieldClicked += CheckBoxOnFieldClicked;
+            _checkBox2.FieldClicked += CheckBoxOnFieldClicked;
+            _checkBox3.FieldClicked += CheckBoxOnFieldClicked;
+            _checkBox4.FieldClicked += CheckBoxOnFieldClicked;
+            _checkBox5.FieldClicked += CheckBoxOnFieldClicked;
+            _checkBox6.FieldClicked += CheckBoxOnFieldClicked;
             _applyFilter.Click += ApplyFilterOnClick;
             _closePopup.Click += ClosePopupOnClick;
             _filterLayout.Click += FilterLayoutOnClick;
@@ -199,7 +199,7 @@ namespace WELVORIO.Droid
             }
         }
 
-        private void CheckBox1OnFieldClicked(object sender, EventArgs eventArgs)
+        private void CheckBoxOnFieldClicked(object sender, EventArgs eventArgs)
         {
             var checkbox = (FilterCheckbox) sender;
             SetYearCheckbox(checkbox.Text);
@@ -233,7 +233,7 @@ namespace WELVORIO.Droid
         private void ApplyLeaveButtonOnClick(object sender, EventArgs eventArgs)
         {
             // Request code 7 is the one OnActivityResult checks for.
-            StartActivityForResult(typeof(NewLeaveActivity), 7);
+            StartActivityForResult(typeof(NewLeaveActivity), Infrastructure.RequestCode.LeaveAppyRequestCode);
         }
 
         private void LeaveInfoButtonOnClick(object sender, EventArgs eventArgs)
@@ -256,11 +256,10 @@ namespace WELVORIO.Droid
 
         private async void DeleteItem(object sender, EventArgs eventArgs)
         {
-            // Here the adapter passes an id as sender, not a row position as the news adapter
-            // does.
-            var leaveCodeAdminId = (int) sender;
+            // As with the news adapter, the sender is the row position.
+            var position = (int) sender;
             ShowProgressDialog();
-            await Vm.DeleteItem(leaveCodeAdminId);
+            await Vm.DeleteItem(position);
             HideProgressDialog();
         }
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
@@ -268,7 +267,7 @@ namespace WELVORIO.Droid
             base.OnActivityResult(requestCode, resultCode, data);
             // Reloads only when the new-leave screen returns Ok for code 7; cancelling it leaves
             // the list as it was.
-            if ((int)resultCode == (int)Result.Ok && requestCode == 7)
+            if (resultCode == Result.Ok && requestCode == Infrastructure.RequestCode.LeaveAppyRequestCode)
             {
                 LoadLeaves();
             }

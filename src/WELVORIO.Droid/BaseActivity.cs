@@ -105,7 +105,7 @@ namespace WELVORIO.Droid
                 // callback.
                 if (PermissionChecker.CheckSelfPermission(this, Android.Manifest.Permission.ReadExternalStorage) != (int)Permission.Granted)
                 {
-                    ActivityCompat.RequestPermissions(this, permissions, 100);
+                    ActivityCompat.RequestPermissions(this, permissions, Infrastructure.RequestCode.StoragePermissionRequestCode);
                     return false;
                 }
             }
@@ -127,7 +127,7 @@ namespace WELVORIO.Droid
                 {
                     RunOnUiThread(() =>
                     {
-                        ActivityCompat.RequestPermissions(this, permissions.ToArray(), 100);
+                        ActivityCompat.RequestPermissions(this, permissions.ToArray(), Infrastructure.RequestCode.StoragePermissionRequestCode);
                     });
                 }
             }
@@ -142,7 +142,7 @@ namespace WELVORIO.Droid
                 {
                     // Uses code 101, which keeps camera results apart from the storage requests
                     // that use 100.
-                    RequestPermissions(permissions, 101);
+                    RequestPermissions(permissions, Infrastructure.RequestCode.CameraPermissionRequestCode);
                     return false;
                 }
             }

@@ -151,7 +151,7 @@ namespace WELVORIO.Droid
                             imageIntent.SetType("image/*");
                             // Request code 8 is the one OnActivityResult routes to
                             // AddFilefromFileChooser.
-                            StartActivityForResult(Intent.CreateChooser(imageIntent, CommonDI.Language.TakeImage), 8);
+                            StartActivityForResult(Intent.CreateChooser(imageIntent, CommonDI.Language.TakeImage), Infrastructure.RequestCode.SelectFileRequestCode);
                         }
                     });
                 builder.Show();
@@ -221,7 +221,7 @@ namespace WELVORIO.Droid
         private void LeaveTypeOnFieldClicked(object sender, EventArgs eventArgs)
         {
             // Request code 6 is read back in OnActivityResult as the selected leave type.
-            StartActivityForResult(typeof(SelectLeaveTypeActivity), 6);
+            StartActivityForResult(typeof(SelectLeaveTypeActivity), Infrastructure.RequestCode.SelectLeaveTypeRequestCode);
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace WELVORIO.Droid
                 intent.PutExtra(MediaStore.ExtraOutput, Android.Net.Uri.FromFile(_file));
                 // Request code 3 is handled in OnActivityResult, which reads _file to build the
                 // document.
-                StartActivityForResult(intent, 3);
+                StartActivityForResult(intent, Infrastructure.RequestCode.TakePictureRequestCode);
             }
         }
 
@@ -341,7 +341,7 @@ namespace WELVORIO.Droid
             {
                 switch (requestCode)
                 {
-                    case 3:
+                    case Infrastructure.RequestCode.TakePictureRequestCode:
                         // The counter only numbers display names, e.g. the third photo is named
                         // "Northwind Staff_3"; it starts at 0 for each new activity.
                         _imageCount++;
@@ -355,14 +355,14 @@ namespace WELVORIO.Droid
                             DocumentPath = _file.AbsolutePath,
                         });
                         break;
-                    case 6:
+                    case Infrastructure.RequestCode.SelectLeaveTypeRequestCode:
                         // "ResultIntent" holds the chosen leave type as JSON; both description and
                         // code are copied so the field and the request agree.
                         var result = JsonHelper.JsonDeserialize<GetLeaveTypeResource>(data.GetStringExtra("ResultIntent"));
                         Vm.PageData.LeaveType = result.Descr;
                         Vm.PageData.LeaveTypeCode = result.LeaveCd;
                         break;
-                    case 8:
+                    case Infrastructure.RequestCode.SelectFileRequestCode:
                         AddFilefromFileChooser(data);
                         break;
                 }
@@ -427,7 +427,7 @@ namespace WELVORIO.Droid
 
             // 101 must match the request code used by TryGetCameraPermission; only the first
             // result is checked since a single permission is asked for.
-            if (requestCode == 101 && grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Granted)
+            if (requestCode == Infrastructure.RequestCode.CameraPermissionRequestCode && grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Granted)
             {
                 TakePicture();
             }

@@ -112,7 +112,7 @@ namespace WELVORIO.Droid
             // the one OnActivityResult checks for.
             intent.PutExtra("ResultIntent", _adapter.Items[e.Position].DescrHTML);
             intent.PutExtra("RecordId", _adapter.Items[e.Position].RecordId);
-            StartActivityForResult(intent, 9);
+            StartActivityForResult(intent, Infrastructure.RequestCode.NewsDetailRequestCode);
         }
         /// <summary>
         /// async void, started without awaiting from OnCreate and OnActivityResult; the overlay
@@ -161,7 +161,7 @@ namespace WELVORIO.Droid
             base.OnActivityResult(requestCode, resultCode, data);
             // Any return from the detail screen reloads, whatever the result code, so changes made
             // there appear in the list.
-            if (requestCode == 9)
+            if (requestCode == Infrastructure.RequestCode.NewsDetailRequestCode)
             {
                 LoadNews();
             }

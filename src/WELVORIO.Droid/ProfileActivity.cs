@@ -196,7 +196,7 @@ namespace WELVORIO.Droid
 
         private void CountryOnFieldClicked(object sender, EventArgs eventArgs)
         {
-            StartActivityForResult(typeof(CountryActivity), (int)IntentEnum.Resource);
+            StartActivityForResult(typeof(CountryActivity), (int)IntentEnum.Country);
         }
 
         private void TownSelectionOnFieldClicked(object sender, EventArgs eventArgs)
@@ -265,7 +265,7 @@ namespace WELVORIO.Droid
             {
                 // The country picker uses the Resource request code, which must match the one
                 // passed in CountryOnFieldClicked.
-                case (int)IntentEnum.Resource:
+                case (int)IntentEnum.Country:
 
                     // Retrieving the result
                     CountryResource country = JsonHelper.JsonDeserialize<CountryResource>(data.GetStringExtra("ResultIntent"));

@@ -89,14 +89,13 @@ namespace WELVORIO.Droid
 
         private void LeaveTypeListOnItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            // The name does not fit; this is the chosen leave type. The null check lets a tap on
-            // an empty row do nothing.
-            var countryResponse = _adapter[e.Position];
+            // The null check lets a tap on an empty row do nothing.
+            var selectedLeaveType = _adapter[e.Position];
 
-            if (countryResponse != null)
+            if (selectedLeaveType != null)
             {
                 var intent = new Intent();
-                intent.PutExtra("ResultIntent", JsonHelper.JsonSerializer(countryResponse));
+                intent.PutExtra("ResultIntent", JsonHelper.JsonSerializer(selectedLeaveType));
                 // The caller reads the result as Result.Ok with a JSON extra; pressing back gives
                 // no result.
                 SetResult(Result.Ok, intent);

@@ -25,7 +25,7 @@ namespace WELVORIO.Droid
         #region Class Variables
 
         private TextView _search;
-        private ListView _countryList;
+        private ListView _townList;
         private TownListAdapter _adapter;
 
         #endregion
@@ -45,10 +45,10 @@ namespace WELVORIO.Droid
             base.InitializeUI();
 
             _search = FindViewById<TextView>(Resource.Id.im__common__search);
-            _countryList = FindViewById<ListView>(Resource.Id.im__select_list__list_view);
-            _countryList.ChoiceMode = ChoiceMode.Single;
+            _townList = FindViewById<ListView>(Resource.Id.im__select_list__list_view);
+            _townList.ChoiceMode = ChoiceMode.Single;
             _adapter = new TownListAdapter(this, Vm.Towns);
-            _countryList.Adapter = _adapter;
+            _townList.Adapter = _adapter;
             // Set after the adapter is built but before any load; LoadTowns runs only after
             // base.OnCreate, so both values are in place first.
             Vm.CountryCode = Intent.GetStringExtra("CountryCode");
@@ -59,7 +59,7 @@ namespace WELVORIO.Droid
         {
             base.InitializeEvents();
 
-            _countryList.ItemClick += CountryListOnItemClick;
+            _townList.ItemClick += TownListOnItemClick;
             Vm.NotifyChanged += VmOnNotifyChanged;
         }
 
@@ -108,7 +108,7 @@ namespace WELVORIO.Droid
             outState.PutString("SearchValue", Vm.SearchValue);
         }
 
-        private void CountryListOnItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        private void TownListOnItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             // The adapter index points into the filtered list, so the position maps to the shown
             // town.

@@ -5,7 +5,7 @@ namespace WELVORIO.Droid.Infrastructure.Utilities
 {
     public enum IntentEnum
     {
-        Resource = 4,
+        Country = 4,
         Town = 5,
         SelectLanguage = 10
     }
