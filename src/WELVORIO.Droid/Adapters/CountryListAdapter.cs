@@ -8,7 +8,7 @@ namespace WELVORIO.Droid.Adapters
     {
         private readonly Activity _activity;
 
-        public CountryListAdapter(Activity activity, List<CountryResource> languages) : base(languages)
+        public CountryListAdapter(Activity activity, List<CountryResource> countries) : base(countries)
         {
             _activity = activity;
         }

@@ -97,7 +97,6 @@ namespace WELVORIO.Droid.Adapters
         private void DeleteOnClick(object sender, EventArgs eventArgs)
         {
             var position = (int)((Android.Widget.ImageView)sender).Tag;
-            var news = Items[position];
             DeleteItem?.Invoke(position, null);
         }
 

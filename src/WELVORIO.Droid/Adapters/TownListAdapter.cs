@@ -8,7 +8,7 @@ namespace WELVORIO.Droid.Adapters
     {
         private readonly Activity _activity;
 
-        public TownListAdapter(Activity activity, List<TownResource> languages) : base(languages)
+        public TownListAdapter(Activity activity, List<TownResource> towns) : base(towns)
         {
             _activity = activity;
         }

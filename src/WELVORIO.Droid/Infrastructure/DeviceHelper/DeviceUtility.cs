@@ -48,7 +48,7 @@ namespace WELVORIO.Droid.Infrastructure.DeviceHelper
 
         private void UIThread(Action action)
         {
-            var handler = new Handler(((Context)ApplicationStart.Current).MainLooper);
+            var handler = new Handler(ApplicationStart.Current.MainLooper);
             var runnable = new Java.Lang.Runnable(action);
 
             handler.Post(runnable);
@@ -56,7 +56,7 @@ namespace WELVORIO.Droid.Infrastructure.DeviceHelper
 
         public bool IsNetworkAvailable()
         {
-            var connectivityManager = (ConnectivityManager)((Context)ApplicationStart.Current).GetSystemService(Context.ConnectivityService);
+            var connectivityManager = (ConnectivityManager)ApplicationStart.Current.GetSystemService(Context.ConnectivityService);
             NetworkInfo activeNetworkInfo = connectivityManager.ActiveNetworkInfo;
             return activeNetworkInfo != null && activeNetworkInfo.IsConnected;
         }

@@ -1,12 +1,12 @@
 /*
- * Request codes of the screens the profile opens for a result (as in RequestCode).
+ * Request codes of the screens the profile opens for a result.
  */
 namespace WELVORIO.Droid.Infrastructure.Utilities
 {
     public enum IntentEnum
     {
-        Country = 4,
-        Town = 5,
-        SelectLanguage = 10
+        Country = RequestCode.SelectCountryRequestCode,
+        Town = RequestCode.SelectTownRequestCode,
+        SelectLanguage = RequestCode.SelectLanguageRequestCode
     }
 }
