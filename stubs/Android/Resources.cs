@@ -1,5 +1,5 @@
 /* Stands in for Android's resource system on the device: resource names from the app's
-   Resource class, values/*.xml strings and dimensions, and layouts/*.xml inflated into views. */
+   Resource class, values/*.xml strings and dimensions, and layout/*.xml inflated into views. */
 using System;
 using System.Collections.Generic;
 using System.Globalization;

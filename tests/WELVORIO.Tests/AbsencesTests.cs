@@ -1,6 +1,6 @@
 /*
- * Jobs 8 to 12 and 19 from the launcher: absences, leave documents, leave info, new leave with its
- * leave type list, rotation; then the rules of AbsencesView and NewLeaveView those jobs rest on.
+ * From the launcher: absences, leave documents, leave info, new leave with its
+ * leave type list, rotation; then the rules of AbsencesView and NewLeaveView those screens rest on.
  */
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,9 @@
 /*
  * WELVORIOApiService against the HR server stand-in started in-process: the reply rules the app's
- * jobs rest on.
+ * screens rest on.
  */
 using System;
 using System.Linq;
-using System.Net;
 using System.Threading.Tasks;
 using WELVORIO.ApiServices;
 using WELVORIO.ApiServices.Api;
@@ -37,10 +36,7 @@ namespace WELVORIO.Tests
 
         public ApiServiceTests()
         {
-            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            _preferences.Port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
-            listener.Stop();
+            _preferences.Port = AppSession.FreePort().ToString();
             _preferences.IPAddress = "127.0.0.1";
             _server = HRServer.Server.Start("http://127.0.0.1:" + _preferences.Port);
             _service = new WELVORIOApiService(new WELVORIOApi(_preferences), _preferences, new CommonDI(null, null, new Language()));

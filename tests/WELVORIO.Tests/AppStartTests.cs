@@ -1,5 +1,5 @@
 /*
- * Jobs 1 to 4 and 18 from the launcher: start, server setup, login, forgot password, the log file.
+ * From the launcher: start, server setup, login, forgot password, the log file.
  */
 using System;
 using System.IO;

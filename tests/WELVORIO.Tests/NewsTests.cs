@@ -1,6 +1,6 @@
 /*
- * Jobs 5, 6, 7, 17 and 19 from the launcher: Home and its bottom tabs, the news list, the news
- * detail, push, rotation of the news list; then NewsView's rules the job tests miss.
+ * From the launcher: Home and its bottom tabs, the news list, the news
+ * detail, push, rotation of the news list; then NewsView's rules the launcher tests miss.
  */
 using System;
 using System.Threading;

@@ -1,5 +1,5 @@
 /*
- * Jobs 13 to 16 and 19 from the launcher: profile, country and town lists, language, change
+ * From the launcher: profile, country and town lists, language, change
  * password, rotation; then the rules they rest on: password scores, list filters, password checks.
  */
 using System;
